@@ -263,10 +263,10 @@ namespace UnityEngine
             }
 
             // Only objects with scripts (the core, the shield) are told of what enters them.
-            var colliders = Objects.Select(o => o.GetComponent<Collider2D>()).Where(c => c != null).ToList();
-            foreach (var target in colliders.Where(c => c.GetComponent<MonoBehaviour>() != null))
+            var scripted = Objects.Select(o => o.GetComponent<Collider2D>()).Where(c => c != null).ToLookup(c => c.GetComponent<MonoBehaviour>() != null);
+            foreach (var target in scripted[true])
             {
-                foreach (var other in colliders.Where(c => c.GetComponent<MonoBehaviour>() == null))
+                foreach (var other in scripted[false])
                 {
                     if (!target.Overlaps(other))
                     {
