@@ -24,9 +24,9 @@ public class ShieldScript : MonoBehaviour
     void Update()
     {
         var axisx = Input.GetAxisRaw("Horizontal");
-        // GetAxisRaw returns -1, 0 or 1, so the shield turns 9 degrees each frame, and the speed
-        // depends on frame rate.
-        transform.Rotate(new Vector3(0, 0, -axisx * 9), Space.Self);
+        // GetAxisRaw returns -1, 0 or 1, so the shield turns 540 degrees a second (9 a frame at 60
+        // frames a second), whatever the frame rate.
+        transform.Rotate(new Vector3(0, 0, -axisx * 540 * Time.deltaTime), Space.Self);
     }
 
     private void OnTriggerEnter2D(Collider2D collider)

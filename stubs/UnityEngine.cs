@@ -66,7 +66,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float deltaTime => 1 / 60f;
+        public static float deltaTime { get; set; } = 1 / 60f;
     }
 
     /// <summary>

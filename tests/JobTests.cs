@@ -146,6 +146,12 @@ public class JobTests
 
         Play("5 left");
         Assert.Equal(-45, Named("Shield").transform.angle);
+
+        // At 30 frames a second it turns as far in half the frames.
+        Time.deltaTime = 1 / 30f;
+        Play("5 right");
+        Time.deltaTime = 1 / 60f;
+        Assert.Equal(-135, Named("Shield").transform.angle);
     }
 
     [Fact]
