@@ -12,6 +12,8 @@ public class ScoreScript : MonoBehaviour
 
     public string Prefix;
 
+    private bool _loadingGameOver;
+
     void Awake()
     {
         _pointsComponent = GetComponent<Text>();
@@ -23,8 +25,13 @@ public class ScoreScript : MonoBehaviour
         // can show a negative score without looping scene loads.
         if (ScoreHelper.maxPoints < 0 && FromMain)
         {
-            SceneManager.UnloadSceneAsync("Main");
-            SceneManager.LoadSceneAsync("GameOver", LoadSceneMode.Single); ;
+            // The switch takes some frames, so it is asked for only once.
+            if (!_loadingGameOver)
+            {
+                SceneManager.UnloadSceneAsync("Main");
+                SceneManager.LoadSceneAsync("GameOver", LoadSceneMode.Single); ;
+                _loadingGameOver = true;
+            }
             return;
         }
         
