@@ -29,7 +29,7 @@ public class ScoreScript : MonoBehaviour
             if (!_loadingGameOver)
             {
                 SceneManager.UnloadSceneAsync("Main");
-                SceneManager.LoadSceneAsync("GameOver", LoadSceneMode.Single); ;
+                SceneManager.LoadSceneAsync("GameOver", LoadSceneMode.Single);
                 _loadingGameOver = true;
             }
             return;
