@@ -40,7 +40,7 @@ public class EnemiesScript : MonoBehaviour
         {
             // This runs once, when the score first goes above 10: two extra enemies are added and
             // every enemy speeds up from 0.15 to 0.2.
-            if (ScoreHelper.maxPoints > 10 && !_levelUp)
+            if (ScoreHelper.points > 10 && !_levelUp)
             {
                 _enemiesClones.Add(Instantiate(Enemy1, new Vector3(AxisHelper.GetX(_random), AxisHelper.GetY(_random), 0), Quaternion.identity));
                 _enemiesClones.Add(Instantiate(Enemy2, new Vector3(AxisHelper.GetX(_random), AxisHelper.GetY(_random), 0), Quaternion.identity));

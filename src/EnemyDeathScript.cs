@@ -32,7 +32,7 @@ public class EnemyDeathScript : MonoBehaviour
     void Update()
     {
         // The deadly enemy waits still at its spawn point until the score goes above 20.
-        if (ScoreHelper.maxPoints > 20)
+        if (ScoreHelper.points > 20)
         {
             var someEnemies = _enemiesClones[_random.Next(0, _enemiesClones.Count)];
             StartCoroutine(MoveTowards(someEnemies, 0));
@@ -40,7 +40,7 @@ public class EnemyDeathScript : MonoBehaviour
         
         // Past 30 points a second deadly enemy is added and the speed goes up once; _levelUp keeps
         // this from running again.
-        if (ScoreHelper.maxPoints > 30 && !_levelUp)
+        if (ScoreHelper.points > 30 && !_levelUp)
         {
             _enemiesClones.Add(Instantiate(Enemy1, new Vector3(AxisHelper.GetX(_random), AxisHelper.GetY(_random), 0), Quaternion.identity));
             _speed = 0.15f;

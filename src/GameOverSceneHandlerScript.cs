@@ -14,7 +14,7 @@ public class GameOverSceneHandlerScript : MonoBehaviour
             SceneManager.UnloadSceneAsync("GameOver");
             // The score is reset here, not in Main, so a new round starts at 0.
             SceneManager.LoadSceneAsync("Main", LoadSceneMode.Single);
-            ScoreHelper.maxPoints = 0;
+            ScoreHelper.points = 0;
             return;
         }
         

@@ -23,7 +23,7 @@ public class ScoreScript : MonoBehaviour
     {
         // Only the instance with FromMain set ends the game, so a score display in another scene
         // can show a negative score without looping scene loads.
-        if (ScoreHelper.maxPoints < 0 && FromMain)
+        if (ScoreHelper.points < 0 && FromMain)
         {
             // The switch takes some frames, so it is asked for only once.
             if (!_loadingGameOver)
@@ -37,6 +37,6 @@ public class ScoreScript : MonoBehaviour
         
         // The "000" format pads to three digits, e.g. 7 becomes "007"; a negative value shows as
         // "-007".
-        _pointsComponent.text = Prefix + ScoreHelper.maxPoints.ToString("000");
+        _pointsComponent.text = Prefix + ScoreHelper.points.ToString("000");
     }
 }

@@ -16,7 +16,7 @@ public class JobTests
     public JobTests()
     {
         Console.SetOut(_output);
-        ScoreHelper.maxPoints = 0;
+        ScoreHelper.points = 0;
         Program.Start();
     }
 
@@ -40,7 +40,7 @@ public class JobTests
     {
         for (var i = 0; i < frames && Scenes.Contains("Main"); i++)
         {
-            ScoreHelper.maxPoints = score;
+            ScoreHelper.points = score;
             Play("");
         }
     }
@@ -76,13 +76,13 @@ public class JobTests
         for (var frame = 0; frame < 3600 && arrived.Count < 3; frame++)
         {
             // Held at 10: no level up, no deadly enemy and no game over.
-            ScoreHelper.maxPoints = 10;
+            ScoreHelper.points = 10;
             var atCore = Engine.Objects.Where(o => points.ContainsKey(o.tag) && Distance(o) < 1.5).ToList();
             Play("");
             // Other coroutines may move a respawned object on a little in the same frame.
             var back = atCore.Where(o => Distance(o) > 10).ToList();
             Assert.All(back, o => Assert.True(Math.Abs(o.transform.position.x) is > 11 and <= 30 && Math.Abs(o.transform.position.y) <= 13));
-            Assert.Equal(10 + back.Sum(o => points[o.tag]), ScoreHelper.maxPoints);
+            Assert.Equal(10 + back.Sum(o => points[o.tag]), ScoreHelper.points);
             arrived.UnionWith(back.Select(o => o.tag));
         }
         Assert.Equal(3, arrived.Count);
@@ -113,7 +113,7 @@ public class JobTests
         Assert.Equal(2, Engine.Objects.Count(o => o.name == "Deadly enemy"));
         Hold(31, 1200);
         Assert.Equal(new[] { "GameOver" }, Scenes);
-        Assert.True(ScoreHelper.maxPoints > 0);
+        Assert.True(ScoreHelper.points > 0);
     }
 
     [Fact]
@@ -158,10 +158,10 @@ public class JobTests
     public void ScoreShowsThreeDigitsAndBelowZeroEndsTheRound()
     {
         PlayMain();
-        ScoreHelper.maxPoints = 7;
+        ScoreHelper.points = 7;
         Assert.Contains("Score: 007", Play(""));
 
-        ScoreHelper.maxPoints = -3;
+        ScoreHelper.points = -3;
         Assert.Contains("Scene GameOver loaded", Play(""));
         Assert.Equal(new[] { "Game over. Score: -003" }, Play("60"));
         Assert.Equal(new[] { "GameOver" }, Scenes);
@@ -171,13 +171,13 @@ public class JobTests
     public void GameOverClickStartsANewRoundAtZeroAndEscapeQuits()
     {
         PlayMain();
-        ScoreHelper.maxPoints = -3;
+        ScoreHelper.points = -3;
         Play("2");
         Assert.Contains("Scene Main loaded", Play("click"));
-        Assert.Equal(0, ScoreHelper.maxPoints);
+        Assert.Equal(0, ScoreHelper.points);
         Assert.Equal(new[] { "Main" }, Scenes);
 
-        ScoreHelper.maxPoints = -3;
+        ScoreHelper.points = -3;
         Play("2");
         Assert.Equal(new[] { "Quit" }, Play("esc"));
     }

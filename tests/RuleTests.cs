@@ -11,15 +11,15 @@ public class RuleTests
     [Fact]
     public void CalculateAddsEachTypesPointsAndLeavesUnknownTypesAlone()
     {
-        ScoreHelper.maxPoints = 0;
+        ScoreHelper.points = 0;
         ScoreHelper.Calculate(PointsType.AllyG);
-        Assert.Equal(1, ScoreHelper.maxPoints);
+        Assert.Equal(1, ScoreHelper.points);
         ScoreHelper.Calculate(PointsType.AllyY);
-        Assert.Equal(3, ScoreHelper.maxPoints);
+        Assert.Equal(3, ScoreHelper.points);
         ScoreHelper.Calculate(PointsType.Enemy);
-        Assert.Equal(0, ScoreHelper.maxPoints);
+        Assert.Equal(0, ScoreHelper.points);
         ScoreHelper.Calculate((PointsType)99);
-        Assert.Equal(0, ScoreHelper.maxPoints);
+        Assert.Equal(0, ScoreHelper.points);
     }
 
     [Fact]

@@ -15,26 +15,26 @@ namespace Assets.Scripts.Helpers
         /// This is static, so the score lives across scene loads until GameOverSceneHandlerScript
         /// resets it.
         /// </summary>
-        public static int maxPoints;
+        public static int points;
 
         public static void Calculate(PointsType type)
         {
             // An unknown type leaves the score unchanged.
             if (type == PointsType.AllyG)
             {
-                maxPoints += pointForAllyG;
+                points += pointForAllyG;
                 return;
             }
             
             if (type == PointsType.AllyY)
             {
-                maxPoints += pointForAllyY;
+                points += pointForAllyY;
                 return;
             }
             
             if (type == PointsType.Enemy)
             {
-                maxPoints += pointForEnemy;
+                points += pointForEnemy;
                 return;
             }
         }
